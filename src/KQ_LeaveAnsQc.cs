@@ -100,5 +100,15 @@ namespace ZENLEREX.Client.KQ
         {
 
         }
+
+        private void KQ_LeaveAnsQc_Load(object sender, System.EventArgs e)
+        {
+
+        }
+
+        private void KQ_LeaveAnsQc_RadioButtonCheckedChanged(object sender, System.EventArgs e)
+        {
+
+        }
     }
 }
