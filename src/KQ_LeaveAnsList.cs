@@ -152,16 +152,18 @@ namespace ZENLEREX.Client.KQ
             // grid contents stay as they were.
             if (bShowDialog)
             {
-                KQ_LeaveAnsQc frm = new KQ_LeaveAnsQc();
-                frm.ShowDialog();
-                if (frm.QueryCondition != null)
+                using (KQ_LeaveAnsQc frm = new KQ_LeaveAnsQc())
                 {
-                    QueryCondition = frm.QueryCondition;
-                    ZENLEREX.Win.Frm.CommonProcess cp = new ZENLEREX.Win.Frm.CommonProcess();
-                    cp.BrowseRowData(TitleBar, "QueryCondition", frm.TitleCondition);
+                    frm.ShowDialog();
+                    if (frm.QueryCondition != null)
+                    {
+                        QueryCondition = frm.QueryCondition;
+                        ZENLEREX.Win.Frm.CommonProcess cp = new ZENLEREX.Win.Frm.CommonProcess();
+                        cp.BrowseRowData(TitleBar, "QueryCondition", frm.TitleCondition);
+                    }
+                    else
+                        return;
                 }
-                else
-                    return;
             }
             // Refresh reuses the last condition. Before any condition has been set, it does
             // nothing.

@@ -54,10 +54,10 @@ namespace KQ.Tests
 			return text;
 		}
 
-		static bool OpensDialog(Action act)
+		static Form OpenedDialog(Action act)
 		{
-			bool opened = false;
-			Timer timer = When("KQ_LeaveAnsQc", qc => { opened = true; qc.Close(); });
+			Form opened = null;
+			Timer timer = When("KQ_LeaveAnsQc", qc => { opened = qc; qc.Close(); });
 			act();
 			timer.Stop();
 			return opened;
@@ -132,7 +132,7 @@ namespace KQ.Tests
 				Query(() => Activate(list), "2026-11-01", "2026-11-30", "0");
 				Assert.Equal(4, Grid(list).RowCount);
 				Assert.Equal("2026-11-30", Find(list, "EndDate").Text);
-				Assert.False(OpensDialog(() => Activate(list)));
+				Assert.Null(OpenedDialog(() => Activate(list)));
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace KQ.Tests
 			{
 				Query(() => Click(list, "查询"), "2026-10-01", "2026-11-30", "0", "年假");
 				DataSet condition = list.QueryCondition;
-				Assert.True(OpensDialog(() => Click(list, "查询")));
+				Assert.True(OpenedDialog(() => Click(list, "查询")).IsDisposed);
 				Assert.Same(condition, list.QueryCondition);
 				Assert.Equal(2, Grid(list).RowCount);
 			}
@@ -257,7 +257,7 @@ namespace KQ.Tests
 				list.ShowFormQuery = true;
 				list.Show();
 				Assert.Equal(2, Grid(list).RowCount);
-				Assert.False(OpensDialog(() => Activate(list)));
+				Assert.Null(OpenedDialog(() => Activate(list)));
 			}
 		}
 	}
