@@ -158,8 +158,7 @@ namespace ZENLEREX.Client.KQ
                     if (frm.QueryCondition != null)
                     {
                         QueryCondition = frm.QueryCondition;
-                        ZENLEREX.Win.Frm.CommonProcess cp = new ZENLEREX.Win.Frm.CommonProcess();
-                        cp.BrowseRowData(TitleBar, "QueryCondition", frm.TitleCondition);
+                        new CommonProcess().BrowseRowData(TitleBar, "QueryCondition", frm.TitleCondition);
                     }
                     else
                         return;
@@ -251,9 +250,8 @@ namespace ZENLEREX.Client.KQ
         private void ChangeGridTitle()
         {
 
-            ZENLEREX.Win.Common.AccessDataSet ad = new AccessDataSet();
             //调用数据集创建函数
-            DataSet dataSet = ad.CreatInDataSet("PM_ReportScheme_QueryOne");
+            DataSet dataSet = new AccessDataSet().CreatInDataSet("PM_ReportScheme_QueryOne");
 
             DataTable dt = new DataTable("QueryCondition");
             dt.Columns.Add("Name");
